@@ -88,6 +88,7 @@ namespace Glowbz
                 SpawnHealthEnergyPowerup();
                 SpawnPowerup();
                 SpawnScoreCollectibles();
+                SpawnCreditCollectibles();
                 SpawnStarburst();
 
                 if (enemyType == EnemyType.HealthTransport || enemyType == EnemyType.EnergyTransport)

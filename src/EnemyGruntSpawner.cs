@@ -70,6 +70,7 @@ namespace Glowbz
 							SpawnIntervalRandomModifier));
 
 					spawnTimer.Reset();
+					repeatCounter++;
 
 					Vector2 startPosition = Vector2.Zero;
 					Vector2 startDirection = Vector2.UnitX;

@@ -110,6 +110,7 @@ namespace Glowbz
             }
 
             sprite.Rotation = (float)Math.Atan2(direction.Y, direction.X) + MathHelper.ToRadians(90.0f);
+            glow.Color = Color.White * (raiderGlowAlpha / 255.0f);
 
             StandardMove(time, 22.0f);
         }

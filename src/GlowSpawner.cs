@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Xact;
 
 namespace Glowbz
 {
@@ -27,6 +26,7 @@ namespace Glowbz
 				{
 					this.spawnTimer.Time = this.spawnInterval + ((float)Core.Random.NextDouble() * (float)this.spawnIntervalRandomModifier);
 					this.spawnTimer.Reset();
+					this.repeatCounter++;
 					this.SpawnSingle(this.glowType, true);
 				}
 			}

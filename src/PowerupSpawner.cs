@@ -40,6 +40,7 @@ namespace Glowbz
                 {
                     spawnTimer.Time = spawnInterval + (float)Core.Random.NextDouble() * spawnIntervalRandomModifier;
                     spawnTimer.Reset();
+                    repeatCounter++;
 
                     Vector2 position = Vector2.Zero;
                     Vector2 direction = Vector2.Zero;

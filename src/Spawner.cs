@@ -7,6 +7,9 @@ namespace Glowbz
 {
 	public class Spawner : GameComponent	
 	{
+		[Flags]
+		public enum SpawnRegion { Left = 1, Right = 2, Top = 4, Bottom = 8, GameArea = 16 }
+
 		protected Timer spawnTimer;
 		protected float initialDelay;
 		protected float spawnInterval;
@@ -88,6 +91,7 @@ namespace Glowbz
 
 			spawnTimer.Time = initialDelay + ((float)Core.Random.NextDouble());
 			spawnTimer.Reset();
+			repeatCounter = 0;
 
 			if (regions == null)
 			{
