@@ -155,6 +155,7 @@ namespace Glowbz
 			levelFinished = false;
 			bossWarningCount = 0;
 			stats = new Stats();
+			SceneManager.GetGameObject(Template.Home).Visible = true;
 
 			foreach(GameObject gameObject in SceneManager.GameObjects)
 			{

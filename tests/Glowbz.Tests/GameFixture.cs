@@ -114,6 +114,17 @@ namespace Glowbz.Tests
 			Frame();
 		}
 
+		/// <summary>
+		/// Loads the game scene and plays on from the pre-game screen
+		/// </summary>
+		public static GameDirector StartGame()
+		{
+			Load("game");
+			Frames(40);
+			Press(Buttons.A);
+			return Get<GameDirector>(Template.GameDirector);
+		}
+
 		public static T Get<T>(Template template) where T : GameComponent
 		{
 			GameObject gameObject = SceneManager.GetGameObject(template);
