@@ -51,7 +51,7 @@ namespace Glowbz
 		}
 
 		/// <summary>
-		/// Loads an asset once and keeps it: textures from .png, sounds from .wav, songs from .ogg, the rest through the ContentManager
+		/// Loads an asset once and keeps it: sounds from .wav, songs from .ogg, the rest (fonts, .png textures) through the ContentManager
 		/// </summary>
 		/// <param name="name">Asset name, in any case</param>
 		public static T Load<T>(string name)
@@ -61,9 +61,7 @@ namespace Glowbz
 			if (!assets.TryGetValue(name, out asset))
 			{
 				string path = Path.Combine(AppContext.BaseDirectory, instance.Content.RootDirectory, name);
-				if (typeof(T) == typeof(Texture2D))
-					asset = Texture2D.FromFile(Graphics, path + ".png");
-				else if (typeof(T) == typeof(SoundEffect))
+				if (typeof(T) == typeof(SoundEffect))
 					asset = SoundEffect.FromFile(path + ".wav");
 				else if (typeof(T) == typeof(Song))
 					asset = Song.FromUri(name, new Uri(path + ".ogg"));

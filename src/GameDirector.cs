@@ -235,8 +235,8 @@ namespace Glowbz
 
 			dimmer = Templates.CreateScreenDimmer(.85f);
 			AddText(SceneManager.FontGameLarge, Engine.TitleSafeArea.Top + 30, "Game Over", Core.TextColor);
-			AddText(SceneManager.FontGame, Engine.TitleSafeArea.Top + 90, string.Format("Score: {0:N0}   Level: {1}", score, level), Color.White);
-			float y = AddStatsTexts(Engine.TitleSafeArea.Top + 130) + 10;
+			AddText(SceneManager.FontGame, Engine.TitleSafeArea.Top + 100, string.Format("Score: {0:N0}   Level: {1}", score, level), Color.White);
+			float y = AddStatsTexts(Engine.TitleSafeArea.Top + 140) + 10;
 
 			List<ScoreRecord> scores = highScoreManager.HighScores.Scores;
 			for(int i = 0; i < scores.Count; i++)

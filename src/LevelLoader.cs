@@ -78,7 +78,7 @@ namespace Glowbz
 			Templates.Create(Template.HealthBarLeftEnd, Vector2.Zero, CreateBar("textures/game/bar_end", 1.0f), new PlayerHealthBarLeftEnd());
 			Templates.Create(Template.HealthText, Vector2.Zero, new Label { Font = SceneManager.FontGame, HorizontalAlignment = HorizontalAlignment.Right }, new PlayerHealthText());
 			Templates.Create(Template.PauseSign, Vector2.Zero, new Sprite(Engine.Load<Texture2D>("textures/game/pause"), DrawOrder.ScreenDimmerOverlay), new PauseController()).IgnorePause = true;
-			Templates.CreatePowerupPurchasePanel(new Vector2(Engine.ScreenCenter.X, Engine.TitleSafeArea.Bottom - 40),
+			Templates.CreatePowerupPurchasePanel(new Vector2(Engine.ScreenCenter.X, Engine.TitleSafeArea.Bottom - 80),
 				new[] { PowerupType.Health, PowerupType.Energy, PowerupType.Speed, PowerupType.Damage, PowerupType.Attract, PowerupType.Home, PowerupType.Bonus });
 
 			// glow and glowbz

@@ -141,7 +141,7 @@ namespace Glowbz
 			if(created) gameObject = Build(Template.BossWarning, new BossWarning());
 			gameObject.GetComponent<BossWarning>().Warning = warning;
 			Add(gameObject, new Vector2(Engine.ScreenCenter.X, Engine.TitleSafeArea.Top + 100));
-			if(created) CreateText(DrawOrder.TextOverlay, SceneManager.FontGameLarge, Vector2.Zero, "", Color.Transparent, HorizontalAlignment.Center, VerticalAlignment.Center, "text", true, gameObject);
+			if(created) CreateText(DrawOrder.TextOverlay, SceneManager.FontMenu, Vector2.Zero, "", Color.Transparent, HorizontalAlignment.Center, VerticalAlignment.Center, "text", true, gameObject);
 			return gameObject;
 		}
 
