@@ -50,16 +50,15 @@ namespace Glowbz
 			GameObject panel = Build(Template.PowerupPurchase, new PowerupPurchaseController { Powerups = powerups });
 			for(int i = 0; i < powerups.Length; i++)
 			{
-				GameObject icon = new GameObject(Template.StaticImage, new Vector2(-(powerups.Length * 32) / 2 + i * 32, 0));
-				icon.AddComponent(new Sprite(Core.GetPowerupTexture(powerups[i]), DrawOrder.AlphaBlend));
+				GameObject icon = Build(Template.StaticImage, new Sprite(Core.GetPowerupTexture(powerups[i]), DrawOrder.AlphaBlend));
+				icon.Position = new Vector2(-(powerups.Length * 32) / 2 + i * 32, 0);
 				panel.AddGameObject(icon);
 			}
-			GameObject selector = new GameObject(Template.StaticImage);
+			GameObject selector = Build(Template.StaticImage, new Sprite(Texture("textures/game/selector"), DrawOrder.Additive));
 			selector.Name = "selector";
-			selector.AddComponent(new Sprite(Texture("textures/game/selector"), DrawOrder.Additive));
 			panel.AddGameObject(selector);
-			GameObject cost = new GameObject(Template.Text, new Vector2(0, 24));
-			cost.AddComponent(new Label { Font = SceneManager.FontGame, HorizontalAlignment = HorizontalAlignment.Center });
+			GameObject cost = Build(Template.Text, new Label { Font = SceneManager.FontGame, HorizontalAlignment = HorizontalAlignment.Center });
+			cost.Position = new Vector2(0, 24);
 			panel.AddGameObject(cost);
 			Add(panel, position);
 			panel.Hide();
@@ -111,7 +110,9 @@ namespace Glowbz
 
 		public static GameObject CreateBackground(string texture)
 		{
-			return Add(SceneManager.GetCachedGameObject(Template.Background) ?? Build(Template.Background, new Sprite(Texture(texture), DrawOrder.BackgroundNonPremultiplied)), Engine.ScreenCenter);
+			GameObject gameObject = Add(SceneManager.GetCachedGameObject(Template.Background) ?? Build(Template.Background, new Sprite(null, DrawOrder.BackgroundNonPremultiplied)), Engine.ScreenCenter);
+			gameObject.GetComponent<Sprite>().Texture = Texture(texture);
+			return gameObject;
 		}
 
 		public static GameObject CreateScreenDimmer(float opacity)
@@ -147,14 +148,11 @@ namespace Glowbz
 
 		public static GameObject CreateMenuItem(string text, MenuItem menuItem)
 		{
-			Texture2D texture = Texture("textures/menu/button_inactive");
-			GameObject gameObject = new GameObject(Template.MenuItem);
-			Sprite sprite = new Sprite(texture, DrawOrder.AlphaBlend);
+			Sprite sprite = new Sprite(Texture("textures/menu/button_inactive"), DrawOrder.AlphaBlend);
 			sprite.Origin = Vector2.Zero;
-			gameObject.AddComponent(sprite);
-			gameObject.AddComponent(menuItem);
-			GameObject label = new GameObject(Template.Text, new Vector2(texture.Width / 2, texture.Height / 2));
-			label.AddComponent(new Label { Font = SceneManager.FontMenu, Text = text, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center });
+			GameObject gameObject = Build(Template.MenuItem, sprite, menuItem);
+			GameObject label = Build(Template.Text, new Label { Font = SceneManager.FontMenu, Text = text, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center });
+			label.Position = new Vector2(sprite.Texture.Width / 2, sprite.Texture.Height / 2);
 			gameObject.AddGameObject(label);
 			return gameObject; // MenuController.AddMenuItem adds it to the scene
 		}
@@ -342,11 +340,9 @@ namespace Glowbz
 
 		private static GameObject CreateEnemyPart(Template template, string texture)
 		{
-			GameObject part = new GameObject(template);
 			Sprite sprite = new Sprite(Texture(texture), DrawOrder.Additive);
 			if(template != Template.EnemyHealthGlow) sprite.Origin = new Vector2(0, sprite.Texture.Height / 2);
-			part.AddComponent(sprite);
-			return part;
+			return Build(template, sprite);
 		}
 	}
 }
