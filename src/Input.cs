@@ -58,10 +58,10 @@ namespace Glowbz
 			return currentStates[controller].IsButtonDown(button) && lastStates[controller].IsButtonUp(button);
 		}
 
-		private static GamePadState GetKeyboardState(KeyboardState keyboard)
+		public static GamePadState GetKeyboardState(KeyboardState keyboard)
 		{
-			Keys[] keys = { Keys.Enter, Keys.Escape, Keys.Space, Keys.B, Keys.X, Keys.Y, Keys.Up, Keys.Down, Keys.Left, Keys.Right, Keys.Q, Keys.E };
-			Buttons[] buttons = { Buttons.Start, Buttons.Back, Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight, Buttons.LeftShoulder, Buttons.RightShoulder };
+			Keys[] keys = { Keys.Enter, Keys.Escape, Keys.Space, Keys.B, Keys.X, Keys.Y, Keys.Up, Keys.Down, Keys.Left, Keys.Right, Keys.Q, Keys.E, Keys.Z, Keys.C };
+			Buttons[] buttons = { Buttons.Start, Buttons.Back, Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight, Buttons.LeftShoulder, Buttons.RightShoulder, Buttons.LeftTrigger, Buttons.RightTrigger };
 			Buttons down = 0;
 			for (int i = 0; i < keys.Length; i++)
 			{

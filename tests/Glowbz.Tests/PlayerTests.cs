@@ -20,6 +20,15 @@ namespace Glowbz.Tests
 			return new GamePadState(left, right, 0, 0, new Buttons[0]);
 		}
 
+		/// <summary>
+		/// Presses a key of player one's keyboard and lets it go, through the keyboard's mapping to pad one
+		/// </summary>
+		private static void PressKey(Keys key)
+		{
+			Play.Frame(Input.GetKeyboardState(new KeyboardState(key)));
+			Play.Frame();
+		}
+
 		[Fact]
 		public void AChainOfGlowFromABurstGlowbScoresAtHomeWithTheBonus()
 		{
@@ -53,7 +62,7 @@ namespace Glowbz.Tests
 		}
 
 		[Fact]
-		public void TheTriggersTurnTheNewestGlowIntoHealthOrEnergy()
+		public void TheTriggerKeysTurnTheNewestGlowIntoHealthOrEnergy()
 		{
 			game.Run(() =>
 			{
@@ -67,7 +76,7 @@ namespace Glowbz.Tests
 				Assert.Equal(new[] { first, second }, trail.Chain);
 
 				controller.Health = 500;
-				Play.Press(Buttons.LeftTrigger);
+				PressKey(Keys.Z);
 				Assert.Equal(GlowState.PlayerUsedHealth, second.GlowState);
 				Assert.Equal(GlowState.Chain, first.GlowState);
 				Play.Frames(30);
@@ -75,7 +84,7 @@ namespace Glowbz.Tests
 				Assert.Equal(new[] { first }, trail.Chain);
 
 				controller.Energy = 500;
-				Play.Press(Buttons.RightTrigger);
+				PressKey(Keys.C);
 				Play.Frames(30);
 				Assert.Equal(550 + 32 * PlayerController.EnergyRegenerationRate / 60, controller.Energy, 1);
 				Assert.Empty(trail.Chain);
