@@ -139,7 +139,7 @@ namespace Glowbz
                             AudioManager.Volume = profile.Volume;
                             AudioManager.MusicVolume = profile.MusicVolume;
                         }
-                        catch (System.Runtime.Serialization.SerializationException e)
+                        catch (System.InvalidOperationException e)
                         {
                             System.Console.WriteLine("Failed to serialize. Reason: " + e.Message);
                         }

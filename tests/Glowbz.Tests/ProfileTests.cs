@@ -111,6 +111,29 @@ namespace Glowbz.Tests
 		}
 
 		[Fact]
+		public void ADamagedProfileFileIsReportedAndTheGameStartsWithTheDefaultVolumes()
+		{
+			game.Run(() =>
+			{
+				StringWriter console = new StringWriter();
+				TextWriter output = Console.Out;
+				Console.SetOut(console);
+				try
+				{
+					StartOnStorage("<?xml version=\"1.0\"?><PlayerProfile><Name>me</Name><Level>3</Lev");
+				}
+				finally
+				{
+					Console.SetOut(output);
+				}
+				Assert.Contains("Failed to serialize", console.ToString());
+				MenuController menu = Play.Get<MenuController>(Template.MenuController);
+				Assert.Equal("Music Volume: 30", menu.Items[2].GameObject.GetComponentInChildren<Label>().Text);
+				Assert.Equal(5, AudioManager.Volume);
+			});
+		}
+
+		[Fact]
 		public void TheProfileIsSavedOnlyOnceTheGameLeavesTrial()
 		{
 			game.Run(() =>
