@@ -97,6 +97,28 @@ namespace Glowbz.Tests
 		}
 
 		/// <summary>
+		/// Presses a key of player one's keyboard and lets it go, through the keyboard's mapping to pad one
+		/// </summary>
+		public static void Press(Keys key)
+		{
+			Frame(Input.GetKeyboardState(new KeyboardState(key)));
+			Frame();
+		}
+
+		/// <summary>
+		/// Runs the action and returns what it printed on the console
+		/// </summary>
+		public static string ConsoleOutput(Action action)
+		{
+			TextWriter console = Console.Out;
+			StringWriter output = new StringWriter();
+			Console.SetOut(output);
+			try { action(); }
+			finally { Console.SetOut(console); }
+			return output.ToString();
+		}
+
+		/// <summary>
 		/// Starts afresh on the splash scene, as a new start of the game would
 		/// </summary>
 		public static void Restart()

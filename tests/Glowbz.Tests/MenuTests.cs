@@ -117,18 +117,7 @@ namespace Glowbz.Tests
 				Assert.NotNull(buy);
 				Play.Press(Buttons.DPadUp);
 
-				TextWriter console = Console.Out;
-				StringWriter output = new StringWriter();
-				Console.SetOut(output);
-				try
-				{
-					Play.Press(Buttons.A);
-				}
-				finally
-				{
-					Console.SetOut(console);
-				}
-				Assert.Contains("Marketplace", output.ToString());
+				Assert.Contains("Marketplace", Play.ConsoleOutput(() => Play.Press(Buttons.A)));
 				Assert.True(Guide.IsTrialMode);
 				Assert.Contains(buy, menu.Items);
 

@@ -20,15 +20,6 @@ namespace Glowbz.Tests
 			return new GamePadState(left, right, 0, 0, new Buttons[0]);
 		}
 
-		/// <summary>
-		/// Presses a key of player one's keyboard and lets it go, through the keyboard's mapping to pad one
-		/// </summary>
-		private static void PressKey(Keys key)
-		{
-			Play.Frame(Input.GetKeyboardState(new KeyboardState(key)));
-			Play.Frame();
-		}
-
 		[Fact]
 		public void AChainOfGlowFromABurstGlowbScoresAtHomeWithTheBonus()
 		{
@@ -76,7 +67,7 @@ namespace Glowbz.Tests
 				Assert.Equal(new[] { first, second }, trail.Chain);
 
 				controller.Health = 500;
-				PressKey(Keys.Z);
+				Play.Press(Keys.Z);
 				Assert.Equal(GlowState.PlayerUsedHealth, second.GlowState);
 				Assert.Equal(GlowState.Chain, first.GlowState);
 				Play.Frames(30);
@@ -84,7 +75,7 @@ namespace Glowbz.Tests
 				Assert.Equal(new[] { first }, trail.Chain);
 
 				controller.Energy = 500;
-				PressKey(Keys.C);
+				Play.Press(Keys.C);
 				Play.Frames(30);
 				Assert.Equal(550 + 32 * PlayerController.EnergyRegenerationRate / 60, controller.Energy, 1);
 				Assert.Empty(trail.Chain);

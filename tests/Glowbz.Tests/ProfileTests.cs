@@ -115,18 +115,8 @@ namespace Glowbz.Tests
 		{
 			game.Run(() =>
 			{
-				StringWriter console = new StringWriter();
-				TextWriter output = Console.Out;
-				Console.SetOut(console);
-				try
-				{
-					StartOnStorage("<?xml version=\"1.0\"?><PlayerProfile><Name>me</Name><Level>3</Lev");
-				}
-				finally
-				{
-					Console.SetOut(output);
-				}
-				Assert.Contains("Failed to serialize", console.ToString());
+				string console = Play.ConsoleOutput(() => StartOnStorage("<?xml version=\"1.0\"?><PlayerProfile><Name>me</Name><Level>3</Lev"));
+				Assert.Contains("Failed to serialize", console);
 				MenuController menu = Play.Get<MenuController>(Template.MenuController);
 				Assert.Equal("Music Volume: 30", menu.Items[2].GameObject.GetComponentInChildren<Label>().Text);
 				Assert.Equal(5, AudioManager.Volume);
