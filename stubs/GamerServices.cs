@@ -26,10 +26,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 		public static IAsyncResult BeginShowMessageBox(string title, string text, string[] buttons, int focusButton, MessageBoxIcon icon, AsyncCallback callback, object state)
 		{
 			Console.WriteLine(title + ": " + text);
-			IAsyncResult result = new CompletedResult(state);
-			if (callback != null)
-				callback(result);
-			return result;
+			return CompletedResult.Complete(callback, state);
 		}
 
 		public static int? EndShowMessageBox(IAsyncResult result)
@@ -44,6 +41,15 @@ namespace Microsoft.Xna.Framework.GamerServices
 		private object state;
 
 		public CompletedResult(object state) { this.state = state; }
+
+		// Completes at once and hands the result to the callback.
+		public static IAsyncResult Complete(AsyncCallback callback, object state)
+		{
+			IAsyncResult result = new CompletedResult(state);
+			if (callback != null)
+				callback(result);
+			return result;
+		}
 
 		public object AsyncState { get { return state; } }
 		public WaitHandle AsyncWaitHandle { get { return new ManualResetEvent(true); } }

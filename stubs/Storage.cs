@@ -15,7 +15,7 @@ namespace Microsoft.Xna.Framework.Storage
 
 		public static IAsyncResult BeginShowSelector(int player, AsyncCallback callback, object state)
 		{
-			return Complete(callback, state);
+			return CompletedResult.Complete(callback, state);
 		}
 
 		public static StorageDevice EndShowSelector(IAsyncResult result)
@@ -26,20 +26,12 @@ namespace Microsoft.Xna.Framework.Storage
 		public IAsyncResult BeginOpenContainer(string displayName, AsyncCallback callback, object state)
 		{
 			openingContainer = displayName;
-			return Complete(callback, state);
+			return CompletedResult.Complete(callback, state);
 		}
 
 		public StorageContainer EndOpenContainer(IAsyncResult result)
 		{
 			return new StorageContainer(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), openingContainer));
-		}
-
-		private static IAsyncResult Complete(AsyncCallback callback, object state)
-		{
-			IAsyncResult result = new CompletedResult(state);
-			if (callback != null)
-				callback(result);
-			return result;
 		}
 	}
 
