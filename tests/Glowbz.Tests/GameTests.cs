@@ -48,8 +48,14 @@ namespace Glowbz.Tests
 				Assert.Equal(DirectorState.Running, director.State);
 				Assert.Null(Play.FindText("Level 1 complete"));
 				Assert.True(SceneManager.GetGameObject(Template.Home).Visible);
-				Play.Frames(60 * 9);
-				EnemyGrunt grunt = SceneManager.GameObjects.Where(o => o.Active && o.Template == Template.EnemyGrunt).Select(o => o.GetComponent<EnemyGrunt>()).First();
+				// The first grunt of the level, caught as it comes, before a glowb it rams can destroy it
+				EnemyGrunt grunt = null;
+				for (int frame = 0; frame < 60 * 10 && grunt == null; frame++)
+				{
+					Play.Frame();
+					grunt = SceneManager.GameObjects.Where(o => o.Active && o.Template == Template.EnemyGrunt).Select(o => o.GetComponent<EnemyGrunt>()).FirstOrDefault();
+				}
+				Assert.NotNull(grunt);
 				Assert.Equal(100 * (1 + EnemyGrunt.SpeedLevelIncrease), grunt.Speed, 3);
 			});
 		}
