@@ -35,7 +35,7 @@ namespace Glowbz
 
                 Vector2 playerDirection = (player.Position - gameObject.Position);
 
-                Templates.CreateLaser(LaserType.Blue, gameObject, gameObject.Position, Vector2.Normalize(playerDirection), laserSpeed, 100);
+                Templates.CreateLaser(LaserType.Blue, gameObject, gameObject.Position, Vector2.Normalize(playerDirection), laserSpeed, laserDamage);
                 AudioManager.Play(fireSound);
             }
 

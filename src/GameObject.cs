@@ -198,14 +198,14 @@ namespace Glowbz
             GameComponent component = null;
             if (Template == template)
             {
-                component = GetComponent<T>(name);
+                component = GetComponent<T>();
             }
 
             if (component == null)
             {
                 foreach (GameObject gameObject in gameObjects)
                 {
-                    component = gameObject.GetComponentInChildren<T>(name);
+                    component = gameObject.GetComponentInChildren<T>(template);
                     if (component != null) break;
                 }
             }

@@ -48,9 +48,8 @@ namespace Glowbz
             if(hitSound == null)
             {
                 hitSound = Engine.Load<SoundEffect>("audio/IndieSFX/Gunfire/hit_sparks");
+                hitSoundInstance = hitSound.CreateInstance();
             }
-
-            hitSoundInstance = hitSound.CreateInstance();
 
             gameObject.Position += direction * laserHitRadius * 2;
         }
@@ -104,6 +103,7 @@ namespace Glowbz
 
                             Destroy();
                             CreateHitSparks();
+                            return;
                         }
                         else if (gameObject.Template == Template.Glowb)
                         {
@@ -114,6 +114,7 @@ namespace Glowbz
 
                             Destroy();
                             CreateHitSparks();
+                            return;
                         }
                     }
                 }

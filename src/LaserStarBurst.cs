@@ -154,7 +154,7 @@ namespace Glowbz
 
             if (spent == false)
             {
-                if (Vector2.DistanceSquared(player.Position, gameObject.Position) <= System.Math.Pow(sprite.Texture.Width / 2.0f, 2) * scale)
+                if (Vector2.DistanceSquared(player.Position, gameObject.Position) <= System.Math.Pow(sprite.Texture.Width / 2.0f * scale, 2))
                 {
                     playerController.Health -= damage * (1f - scale);
                     spent = true;

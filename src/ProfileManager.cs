@@ -85,6 +85,8 @@ namespace Glowbz
                     {
                         SaveProfileData(container);
                         LoadProfileData(container);
+                        if (profile == null)
+                            profile = new PlayerProfile(gamer.Gamertag);
                     }
 
                     stage = StorageStage.Done;
@@ -193,9 +195,9 @@ namespace Glowbz
                     }
                 }
             }
-            catch (IOException)
+            catch (IOException e)
             {
-
+                System.Console.WriteLine("Failed to save. Reason: " + e.Message);
             }
             finally
             {

@@ -120,7 +120,7 @@ namespace Glowbz {
             int eIndex = trailIndex - (chainIndex * DefaultPointsPerItemInChain);
 
             if (eIndex < 0)
-                eIndex = (trail.Count - 1) + eIndex;
+                eIndex = trail.Count + eIndex;
 
             return trail[eIndex];
         }

@@ -59,6 +59,14 @@ namespace Glowbz.Tests
 				Assert.InRange(director.GlowPower, 600 - 251, 600 - 250);
 				Assert.True(Vector2.Dot(raider.Direction, raider.GameObject.Position - home) > 0);
 				Assert.Equal(255, raider.GameObject.GetChildGameObject(Template.EnemyHealthGlow).GetComponent<Sprite>().Color.A);
+
+				// the glow is found by its template, also below a part that holds a sprite of its own
+				GameObject part = new GameObject(Template.StaticImage), glow = new GameObject(Template.EnemyHealthGlow), top = new GameObject(Template.EnemyRaider);
+				part.AddComponent(new Sprite(null, DrawOrder.Additive));
+				glow.AddComponent(new Sprite(null, DrawOrder.Additive));
+				top.AddGameObject(part);
+				part.AddGameObject(glow);
+				Assert.Same(glow.GetComponent<Sprite>(), top.GetComponentInChildren<Sprite>(Template.EnemyHealthGlow));
 			});
 		}
 
@@ -148,9 +156,14 @@ namespace Glowbz.Tests
 				GameDirector director = Play.StartGame();
 				EnemyBossSpawner spawner = SceneManager.GameObjects.Select(o => o.GetComponent<EnemyBossSpawner>()).First(s => s != null);
 				spawner.InitialDelay = 1;
+				spawner.LaserDamage = 40;
 				spawner.Start();
 				KeepAlive(60 * 5);
 				Assert.Equal(1, Play.Count(Template.EnemyBoss));
+				EnemyBoss boss = Play.Get<EnemyBoss>(Template.EnemyBoss);
+				boss.Energy = boss.MaxEnergy;
+				Play.Frame();
+				Assert.Contains(SceneManager.GameObjects, o => o.Active && o.Template == Template.Laser && o.GetComponent<Laser>().Owner == boss.GameObject && o.GetComponent<Laser>().Damage == 40);
 
 				director.GlowPower = director.GlowPowerTarget;
 				KeepAlive(200);
@@ -161,6 +174,24 @@ namespace Glowbz.Tests
 				Assert.Equal(2, Play.Count(Template.EnemyBoss));
 				KeepAlive(60 * 10);
 				Assert.Equal(2, Play.Count(Template.EnemyBoss));
+			});
+		}
+
+		[Fact]
+		public void AStarburstHurtsTheShipOnlyOnceItsGrowingRingReachesIt()
+		{
+			game.Run(() =>
+			{
+				Play.StartGame();
+				PlayerController player = Play.Get<PlayerController>(Template.Player);
+				// three of its shots hit the ship in the first half second
+				Templates.CreateStarburst(player.GameObject.Position + new Vector2(96, 0));
+				Play.Frames(36);
+				float health = player.Health;
+				Play.Frames(48);
+				Assert.Equal(health, player.Health);
+				Play.Frames(12);
+				Assert.InRange(health - player.Health, 20, 25);
 			});
 		}
 

@@ -196,5 +196,46 @@ namespace Glowbz.Tests
 				Assert.InRange(controller.Energy, 0, PlayerController.LaserEnergyCost);
 			});
 		}
+
+		[Fact]
+		public void ALaserHitsOneOfTwoEnemiesInItsWay()
+		{
+			game.Run(() =>
+			{
+				GameDirector director = Play.StartGame();
+				GameObject player = SceneManager.GetGameObject(Template.Player);
+				EnemyGrunt[] enemies = new EnemyGrunt[2];
+				for (int i = 0; i < 2; i++) enemies[i] = Templates.CreateEnemy(EnemyType.Grunt, new Vector2(400, 200), Vector2.UnitY, 100, 0, 100, 0, null).GetComponent<EnemyGrunt>();
+				Play.Frame();
+				Templates.CreateLaser(LaserType.Orange, player, new Vector2(400, 170), Vector2.UnitY, 0, 10);
+				Play.Frame();
+				Assert.Equal(190, enemies[0].Health + enemies[1].Health);
+				Assert.Equal(1, director.Stats.shotsHit);
+			});
+		}
+
+		[Fact]
+		public void EachGlowOfTheChainFollowsTheShipFiveFramesBehindTheOneBefore()
+		{
+			game.Run(() =>
+			{
+				Play.StartGame();
+				GameObject player = SceneManager.GetGameObject(Template.Player);
+				Trail trail = player.GetComponent<Trail>();
+				Glow glow = Templates.CreateGlow(GlowType.Red, player.Position + new Vector2(20, 0), Vector2.UnitX, 0).GetComponent<Glow>();
+				Play.Frame();
+				Assert.Equal(new[] { glow }, trail.Chain);
+
+				// the trail's points wrap round once in these frames
+				Vector2[] positions = new Vector2[100];
+				for (int i = 0; i < positions.Length; i++)
+				{
+					player.Position = new Vector2(200 + 8 * i, 200);
+					Play.Frame();
+					positions[i] = player.Position;
+					if (i >= Trail.DefaultPointsPerItemInChain) Assert.Equal(positions[i - Trail.DefaultPointsPerItemInChain], trail.GetTrailPosition(glow));
+				}
+			});
+		}
 	}
 }
