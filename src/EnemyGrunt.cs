@@ -137,7 +137,7 @@ namespace Glowbz
                         {
                             health -= 25;
 
-                            if (health < 0)
+                            if (health <= 0)
                             {
                                 Destroy();
                                 Templates.CreateExplosion(gameObject.Position, ExplosionParticleColor.Orange);

@@ -89,6 +89,7 @@ namespace Glowbz
                         weaponAlpha = 1.0f;
                         weaponSprite.Scale = new Vector2(vectorToGlowb.Length() / weaponSprite.Texture.Width, 1);
                         firing = true;
+                        laserTimer.Reset();
                         AudioManager.Play(zapSound);
                         glowb.GetComponent<Glowb>().Health = 0.0f;
                         break;

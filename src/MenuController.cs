@@ -157,7 +157,7 @@ namespace Glowbz {
                         position.X -= (activeTexture.Width / 2);
                         break;
                     case HorizontalAlignment.Right:
-                        position.X += activeTexture.Width;
+                        position.X -= activeTexture.Width;
                         break;
             }
 

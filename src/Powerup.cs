@@ -62,6 +62,13 @@ namespace Glowbz
 		{
 			if(!this.CheckIfOnScreen()) return;
 
+			this.timer.Update(time);
+			if(this.timer.Finished)
+			{
+				this.Destroy();
+				return;
+			}
+
 			float distanceSquared = Vector2.DistanceSquared(this.player.Position, this.gameObject.Position);
 
 			if(distanceSquared < 1600.0f)

@@ -23,8 +23,6 @@ namespace Glowbz
         public override void Start()
         {
             base.Start();
-
-            timeToLive = 10;
         }
 
         public override void Update(float time)

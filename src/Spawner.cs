@@ -132,6 +132,7 @@ namespace Glowbz
 
 		protected Vector2 CalculateStartDirection(SpawnRegion region)
 		{
+			float angle = this.angle;
 			switch (region)
 			{
 				case SpawnRegion.Left:
