@@ -215,7 +215,7 @@ namespace Glowbz.Tests
 		}
 
 		[Fact]
-		public void EachGlowOfTheChainFollowsTheShipFiveFramesBehindTheOneBefore()
+		public void TheChainsFirstGlowFollowsTheShipFiveFramesBehindAlsoAsTheTrailWraps()
 		{
 			game.Run(() =>
 			{
