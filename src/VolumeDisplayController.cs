@@ -32,7 +32,7 @@ namespace Glowbz {
 		/// </summary>
         public override void Start() {
             menuController = SceneManager.GetGameObject(Template.MenuController).GetComponent<MenuController>();
-            created = false;
+            created = items.Count > 0;
         }
 
         //--------------------------------------------------------------------------

@@ -77,6 +77,24 @@ namespace Glowbz.Tests
 		}
 
 		[Fact]
+		public void TheSpeakerBarsShowTheVolumeAlsoAfterTheMenuStartsAgain()
+		{
+			game.Run(() =>
+			{
+				LoadMenu();
+				Texture2D barOn = Engine.Load<Texture2D>("textures/main/volume_bar_on");
+				Func<bool, int> barsOn = visible => SceneManager.GameObjects.FindAll(o => o.Active && o.Template == Template.StaticImage && o.GetComponent<Sprite>().Texture == barOn && (o.Visible || !visible)).Count;
+				AudioManager.Volume = 4;
+				Play.Frame();
+				SceneManager.Reset();
+				Play.Frames(2);
+				Assert.Equal(10, barsOn(false));
+				Assert.Equal(4, barsOn(true));
+				AudioManager.Volume = 5;
+			});
+		}
+
+		[Fact]
 		public void HelpPagesForwardAndBackAndReturnsToTheMenu()
 		{
 			game.Run(() =>
