@@ -51,7 +51,7 @@ namespace Glowbz.Tests
 				GameDirector director = Play.StartGame();
 				director.GlowPower = 600;
 				// no home powerup may come by to send glow home meanwhile
-				SceneManager.GameObjects.Where(o => o.GetComponent<PowerupSpawner>() != null).ToList().ForEach(o => o.Active = false);
+				Play.StopPowerupSpawners();
 				EnemyRaider raider = SpawnNow<EnemyRaider>(EnemyType.Raider);
 				Vector2 home = SceneManager.GetGameObject(Template.Home).Position;
 

@@ -147,6 +147,14 @@ namespace Glowbz.Tests
 			return Get<GameDirector>(Template.GameDirector);
 		}
 
+		/// <summary>
+		/// Stops the level's powerup spawners, so that no powerup drifts into the idle ship
+		/// </summary>
+		public static void StopPowerupSpawners()
+		{
+			SceneManager.GameObjects.FindAll(o => o.GetComponent<PowerupSpawner>() != null).ForEach(o => o.Active = false);
+		}
+
 		public static T Get<T>(Template template) where T : GameComponent
 		{
 			GameObject gameObject = SceneManager.GetGameObject(template);

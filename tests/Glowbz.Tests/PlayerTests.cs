@@ -88,6 +88,7 @@ namespace Glowbz.Tests
 			game.Run(() =>
 			{
 				GameDirector director = Play.StartGame();
+				Play.StopPowerupSpawners();
 				GameObject player = SceneManager.GetGameObject(Template.Player);
 				PlayerController controller = player.GetComponent<PlayerController>();
 				System.Func<PowerupType, GameObject> pickUp = type =>
