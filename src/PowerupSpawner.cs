@@ -55,7 +55,7 @@ namespace Glowbz
                         direction = CalcDirectionVector(Angle);
                     }
 
-                    Templates.CreatePowerup(powerupType, position, direction, 1f, Core.GetPowerupSoundEffect(powerupType));
+                    Templates.CreatePowerup(powerupType, position, direction, 1f, Core.GetPowerupSoundEffect(powerupType)).GetComponent<Powerup>().TimeToLive = timeToLive;
                 }
             }
         }
