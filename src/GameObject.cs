@@ -119,6 +119,16 @@ namespace Glowbz
             {
                 gameObject.root = this;
             }
+            gameObject.SetRoot(gameObject.root);
+        }
+
+        private void SetRoot(GameObject newRoot)
+        {
+            foreach (GameObject gameObject in gameObjects)
+            {
+                gameObject.root = newRoot;
+                gameObject.SetRoot(newRoot);
+            }
         }
 
         public void RemoveGameObject(GameObject gameObject)

@@ -10,7 +10,7 @@ namespace Glowbz
         private const string filename = "highscores.xml";
 
         private StorageStage stage;
-        private bool saving;
+        private bool saving, saveWaiting;
 
         private HighScoreList highScores;
         private XmlSerializer xml;
@@ -62,6 +62,11 @@ namespace Glowbz
                 case StorageStage.Done:
                     storageManager.EndStorageContainerUse();
                     stage = StorageStage.Idle;
+                    if (saveWaiting)
+                    {
+                        saveWaiting = false;
+                        Request(true);
+                    }
                     break;
             }
         }
@@ -91,9 +96,13 @@ namespace Glowbz
 
         private void Request(bool save)
         {
-            saving = save;
             if (stage == StorageStage.Idle)
+            {
+                saving = save;
                 stage = StorageStage.RequestingContainer;
+            }
+            else
+                saveWaiting |= save; // started once the request in progress is done
         }
     }
 }
