@@ -297,13 +297,13 @@ namespace Glowbz {
                         radius = (enemyGrunt as EnemyHarvester).AttractRange;
                     else
                         radius = 50.0f;
-                }
 
-                float distance = Vector2.DistanceSquared(enemy.Position, gameObject.Position);
-                if (distance < Math.Pow(radius, 2)) {
-                    target = enemyGrunt.GameObject;
-                    glowState = GlowState.Eaten;
-                    break;
+                    float distance = Vector2.DistanceSquared(enemy.Position, gameObject.Position);
+                    if (distance < Math.Pow(radius, 2)) {
+                        target = enemyGrunt.GameObject;
+                        glowState = GlowState.Eaten;
+                        break;
+                    }
                 }
             }
         }
