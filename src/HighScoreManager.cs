@@ -55,7 +55,16 @@ namespace Glowbz
                     else if (container.FileExists(filename))
                     {
                         using (Stream stream = container.OpenFile(filename, FileMode.Open))
-                            highScores = xml.Deserialize(stream) as HighScoreList;
+                        {
+                            try
+                            {
+                                highScores = xml.Deserialize(stream) as HighScoreList;
+                            }
+                            catch (System.InvalidOperationException e)
+                            {
+                                System.Console.WriteLine("Failed to serialize. Reason: " + e.Message);
+                            }
+                        }
                     }
                     stage = StorageStage.Done;
                     break;

@@ -24,14 +24,14 @@ namespace Glowbz.Tests
 		/// <summary>
 		/// A new start of the game on an empty or given storage folder, through the splash screen to the menu
 		/// </summary>
-		private void StartOnStorage(string profile = null)
+		private void StartOnStorage(string profile = null, string table = null)
 		{
 			if (Directory.Exists(game.StorageFolder)) Directory.Delete(game.StorageFolder, true);
+			Directory.CreateDirectory(game.StorageFolder);
 			if (profile != null)
-			{
-				Directory.CreateDirectory(game.StorageFolder);
 				File.WriteAllText(profileFile, profile);
-			}
+			if (table != null)
+				File.WriteAllText(tableFile, table);
 			Play.Restart();
 			Play.Frames(10);
 			Play.Press(Buttons.Start);
@@ -91,6 +91,19 @@ namespace Glowbz.Tests
 				Assert.Equal(4000, table.Scores[0].Score);
 				Assert.Equal(Environment.UserName, table.Scores[0].Name);
 				Assert.Equal(HighScoreList.MaxHighScores, table.Scores.Count);
+			});
+		}
+
+		[Fact]
+		public void ADamagedTableFileIsReportedAndTheGameStartsWithTheDefaultTable()
+		{
+			game.Run(() =>
+			{
+				string console = Play.ConsoleOutput(() => StartOnStorage(table: "<?xml version=\"1.0\"?><HighScoreList><Scores><HighScoreRecord><Na"));
+				Assert.Contains("Failed to serialize", console);
+				HighScoreList table = Play.Get<HighScoreManager>(Template.HighScoreManager).HighScores;
+				Assert.Equal(HighScoreList.MaxHighScores, table.Scores.Count);
+				Assert.Equal(1000, table.Scores[0].Score);
 			});
 		}
 
