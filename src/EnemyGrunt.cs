@@ -19,7 +19,7 @@ namespace Glowbz
         protected float starburstChance;
         protected uint score;
         protected Timer timer;
-        protected SoundEffect dieSound, fireSound, starbustSound;
+        protected SoundEffect dieSound, fireSound, starburstSound;
 
         protected Sprite sprite;
         protected GameObject trail;
@@ -40,7 +40,7 @@ namespace Glowbz
         {
             timer = new Timer(0f);
             dieSound = Engine.Load<SoundEffect>("audio/SoundSnap/explosion");
-            starbustSound = Engine.Load<SoundEffect>("audio/IndieSFX/Space Weapons/starburst");
+            starburstSound = Engine.Load<SoundEffect>("audio/IndieSFX/Space Weapons/starburst");
         }
 
         public override void Start()
@@ -176,20 +176,20 @@ namespace Glowbz
 
         public PowerupType? GetRandomHealthEnergyPowerupType()
         {
-            float priority1Value = playerController.Health / playerController.MaxHealth;
-            float priority2Value = playerController.Energy / playerController.MaxEnergy;
-            float priorityTotalValue = priority1Value + priority2Value;
+            float healthPriority = playerController.Health / playerController.MaxHealth;
+            float energyPriority = playerController.Energy / playerController.MaxEnergy;
+            float totalPriority = healthPriority + energyPriority;
 
-            if ((Core.Random.NextDouble() * priorityTotalValue) < priority1Value)
+            if ((Core.Random.NextDouble() * totalPriority) < healthPriority)
             {
-                if (Core.Random.NextDouble() < (1f - priority1Value) * .75f)
+                if (Core.Random.NextDouble() < (1f - healthPriority) * .75f)
                 {
                     return PowerupType.Health;
                 }
             }
             else
             {
-                if (Core.Random.NextDouble() < (1f - priority2Value) * .75f)
+                if (Core.Random.NextDouble() < (1f - energyPriority) * .75f)
                 {
                     return PowerupType.Energy;
                 }
@@ -369,7 +369,7 @@ namespace Glowbz
             if (Core.RandomBetween(0f, 100f) < starburstChance)
             {
                 Templates.CreateStarburst(gameObject.Position);
-                AudioManager.Play(starbustSound);
+                AudioManager.Play(starburstSound);
             }
         }
     }

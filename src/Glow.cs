@@ -19,7 +19,7 @@ namespace Glowbz {
         #region Fields
 
         public const int GlowPowerValueMultiplier = 25;
-        public const float GloePowerDecayRate = 1.5f;
+        public const float GlowPowerDecayRate = 1.5f;
 
         // Glow logic properties...
         float glowPower;

@@ -53,9 +53,9 @@ namespace Glowbz
                     GameObject go = glowSpawner.SpawnSingle(glowType, false);
                     go.Position = gameObject.Position;
 
-                    float variable = 60f + ((((float)Core.Random.NextDouble() * 2f) - 1f) * 10f);
+                    float glowSpeed = 60f + ((((float)Core.Random.NextDouble() * 2f) - 1f) * 10f);
 
-                    go.GetComponent<Glow>().Speed = variable;
+                    go.GetComponent<Glow>().Speed = glowSpeed;
                     director.Stats.glowzSpawned += 1;
                 }
                 

@@ -42,7 +42,7 @@ namespace Glowbz
                         stage = StorageStage.WaitingForContainer;
                     break;
                 case StorageStage.WaitingForContainer:
-                    container = storageManager.BeginStorageContanerUse();
+                    container = storageManager.BeginStorageContainerUse();
                     if (container != null)
                         stage = StorageStage.Busy;
                     break;

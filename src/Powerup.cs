@@ -76,20 +76,20 @@ namespace Glowbz
 				PowerupIconController powerupIconController = null;
 				string text = null;
 				Color textColor = Color.White;
-				bool iconAlreadyExists = true;
+				bool createIcon = true;
 				bool alertText = true;
 				float iconDuration = 0.0f;
 
 				switch(this.powerupType)
 				{
 					case PowerupType.Health:
-						iconAlreadyExists = false;
+						createIcon = false;
 						this.playerController.Health += this.playerController.MaxHealth * 0.5f;
 						text = "+Health";
 						textColor = Color.Tomato;
 						break;
 					case PowerupType.Energy:
-						iconAlreadyExists = false;
+						createIcon = false;
 						this.playerController.Energy += this.playerController.MaxEnergy * 0.5f;
 						text = "+Energy";
 						textColor = Color.Cyan;
@@ -101,7 +101,7 @@ namespace Glowbz
 						{
 							powerupIconController = damageIcon.GetComponent<PowerupIconController>();
 							powerupIconController.Duration = this.playerController.DamageEffect.TimeRemaining;
-							iconAlreadyExists = false;
+							createIcon = false;
 						}
 						else
 						{
@@ -118,7 +118,7 @@ namespace Glowbz
 						{
 							powerupIconController = speedIcon.GetComponent<PowerupIconController>();
 							powerupIconController.Duration = this.playerController.SpeedEffect.TimeRemaining;
-							iconAlreadyExists = false;
+							createIcon = false;
 						}
 						else
 						{
@@ -139,7 +139,7 @@ namespace Glowbz
 						{
 							powerupIconController = attractIcon.GetComponent<PowerupIconController>();
 							powerupIconController.Duration = this.playerController.AttractEffect.TimeRemaining;
-							iconAlreadyExists = false;
+							createIcon = false;
 						}
 						else
 						{
@@ -156,7 +156,7 @@ namespace Glowbz
 						{
 							powerupIconController = homeIcon.GetComponent<PowerupIconController>();
 							powerupIconController.Duration = this.playerController.HomeEffect.TimeRemaining;
-							iconAlreadyExists = false;
+							createIcon = false;
 						}
 						else
 						{
@@ -174,7 +174,7 @@ namespace Glowbz
 						{
 							powerupIconController = bonusIcon.GetComponent<PowerupIconController>();
 							powerupIconController.Duration = this.playerController.BonusEffect.TimeRemaining;
-							iconAlreadyExists = false;
+							createIcon = false;
 						}
 						else
 						{
@@ -185,7 +185,7 @@ namespace Glowbz
 						textColor = Color.DarkOrchid;
 						break;
 					case PowerupType.Score:
-						iconAlreadyExists = false;
+						createIcon = false;
 						alertText = false;
 						int bonusAmount = 500;
 						text = "+" + bonusAmount.ToString();
@@ -193,13 +193,13 @@ namespace Glowbz
 						Templates.CreateFloatingText(gameObject.Position, text, SceneManager.FontGame, textColor, HorizontalAlignment.Center, VerticalAlignment.Bottom, 10.0f, null);
 						break;
 					default:
-						iconAlreadyExists = false;
+						createIcon = false;
 						alertText = false;
 						break;
 				}
 
 				AudioManager.Play(this.sound);
-				if(iconAlreadyExists) Templates.CreatePowerupIcon(this.powerupType, iconDuration);
+				if(createIcon) Templates.CreatePowerupIcon(this.powerupType, iconDuration);
 				if(alertText) Templates.CreatePowerupText(this.powerupType, gameObject.Position);
 				this.Destroy();
 			}

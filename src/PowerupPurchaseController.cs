@@ -103,7 +103,7 @@ namespace Glowbz
 		{
 			GameObject iconObject = null;
 			PowerupIconController iconController = null;
-			bool iconAlreadyExists = true;
+			bool createIcon = true;
 			float iconDuration = 0.0f;
 			
 			PowerupType powerupType = this.powerups[this.selectedIndex];
@@ -111,12 +111,12 @@ namespace Glowbz
 			{
 				case PowerupType.Health:
 					if(this.playerController.Health >= this.playerController.MaxHealth - Single.Epsilon) return false;
-					iconAlreadyExists = false;
+					createIcon = false;
 					this.playerController.Health += 250.0f;
 					break;
 				case PowerupType.Energy:
 					if(this.playerController.Energy >= this.playerController.MaxEnergy - Single.Epsilon) return false;
-					iconAlreadyExists = false;
+					createIcon = false;
 					this.playerController.Energy += (1.0f * 1000.0f);
 					break;
 				case PowerupType.Damage:
@@ -127,7 +127,7 @@ namespace Glowbz
 					{
 						iconController = iconObject.GetComponent<PowerupIconController>();
 						iconController.Duration = this.playerController.DamageEffect.TimeRemaining;
-						iconAlreadyExists = false;
+						createIcon = false;
 					}
 					else
 					{
@@ -142,7 +142,7 @@ namespace Glowbz
 					{
 						iconController = iconObject.GetComponent<PowerupIconController>();
 						iconController.Duration = this.playerController.SpeedEffect.TimeRemaining;
-						iconAlreadyExists = false;
+						createIcon = false;
 					}
 					else
 					{
@@ -161,7 +161,7 @@ namespace Glowbz
 					{
 						iconController = iconObject.GetComponent<PowerupIconController>();
 						iconController.Duration = this.playerController.AttractEffect.TimeRemaining;
-						iconAlreadyExists = false;
+						createIcon = false;
 					}
 					else
 					{
@@ -176,7 +176,7 @@ namespace Glowbz
 					{
 						iconController = iconObject.GetComponent<PowerupIconController>();
 						iconController.Duration = this.playerController.HomeEffect.TimeRemaining;
-						iconAlreadyExists = false;
+						createIcon = false;
 					}
 					else
 					{
@@ -192,7 +192,7 @@ namespace Glowbz
 					{
 						iconController = iconObject.GetComponent<PowerupIconController>();
 						iconController.Duration = this.playerController.BonusEffect.TimeRemaining;
-						iconAlreadyExists = false;
+						createIcon = false;
 					}
 					else
 					{
@@ -201,7 +201,7 @@ namespace Glowbz
 					break;
 			}
 
-			if(iconAlreadyExists) Templates.CreatePowerupIcon(powerupType, iconDuration);
+			if(createIcon) Templates.CreatePowerupIcon(powerupType, iconDuration);
 			AudioManager.Play(this.buySound);
 			
 			return true;

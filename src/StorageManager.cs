@@ -138,7 +138,7 @@ namespace Glowbz
             return true;
         }
 
-        public StorageContainer BeginStorageContanerUse()
+        public StorageContainer BeginStorageContainerUse()
         {
             if (state == StorageState.Ready)
             {

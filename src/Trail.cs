@@ -13,7 +13,7 @@ namespace Glowbz {
         #region Fields
         public const int DefaultMaxItemsInChain = 15;
         public const int DefaultPointsPerItemInChain = 5;
-        public const int MinimumSeperationDistance = 32;
+        public const int MinimumSeparationDistance = 32;
 
         int maxItemsInChain;
         int pointsPerItemInChain;
@@ -111,18 +111,18 @@ namespace Glowbz {
         //--------------------------------------------------------------------------
 
         /// <summary>
-        /// Gets the trail position for the energy.
+        /// Gets the trail position for the glow.
         /// </summary>
-        /// <param name="energy">The energy.</param>
-        public Vector2 GetTrailPosition(Glow energy) {
-            int chainIndex = chain.IndexOf(energy) + 1;
+        /// <param name="glow">The glow.</param>
+        public Vector2 GetTrailPosition(Glow glow) {
+            int chainIndex = chain.IndexOf(glow) + 1;
 
-            int eIndex = trailIndex - (chainIndex * DefaultPointsPerItemInChain);
+            int glowIndex = trailIndex - (chainIndex * DefaultPointsPerItemInChain);
 
-            if (eIndex < 0)
-                eIndex = trail.Count + eIndex;
+            if (glowIndex < 0)
+                glowIndex = trail.Count + glowIndex;
 
-            return trail[eIndex];
+            return trail[glowIndex];
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Glowbz {
                     GameObject gameObject =
                         Templates.CreateStaticImage(position,
                         @"textures/main/volume_bar_on",
-                        DrawOrder.AlphaBlend, HorizontalAlignment.Left, VerticalAlignment.Top, "vol_image_off", false);
+                        DrawOrder.AlphaBlend, HorizontalAlignment.Left, VerticalAlignment.Top, "vol_image_on", false);
 
                     items.Add(gameObject);
 
