@@ -82,7 +82,7 @@ namespace Glowbz
                 director.Score += score;
                 director.Stats.enemiesKilled++;
                 Destroy();
-                Templates.CreateFloatingText(gameObject.Position, "+" + score, SceneManager.FontGame, Color.White, HorizontalAlignment.Center, VerticalAlignment.Bottom, 1f * 10);
+                Templates.CreateFloatingText(gameObject.Position, "+" + score, SceneManager.FontGame, Color.White, HorizontalAlignment.Center, VerticalAlignment.Bottom, 10f);
                 Templates.CreateExplosion(gameObject.Position, ExplosionParticleColor.Orange);
                 AudioManager.Play(dieSound);
                 SpawnHealthEnergyPowerup();
@@ -277,7 +277,7 @@ namespace Glowbz
                         credits = 25;
                         break;
                     case EnemyType.GruntCaptain:
-                        credits = DefaultEnemyAttractRadius;
+                        credits = 50;
                         break;
                     case EnemyType.HealthTransport:
                     case EnemyType.EnergyTransport:

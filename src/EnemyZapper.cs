@@ -113,7 +113,7 @@ namespace Glowbz
                 weapon.Visible = true;
                 weaponAlpha = 1.0f;
                 weaponSprite.Color = Color.White;
-                AudioManager.Play(zapSoundInstance, Core.RandomBetween(-0.1f, SpeedLevelIncrease), 0.0f);
+                AudioManager.Play(zapSoundInstance, Core.RandomBetween(-0.1f, 0.1f), 0.0f);
             }
             else if (firing)
             {

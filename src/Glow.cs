@@ -249,7 +249,7 @@ namespace Glowbz {
                             trail.Chain.Count < trail.MaxItemsInChain) {
                                 distance = Vector2.DistanceSquared(playerController.GameObject.Position,
                                     gameObject.Position);
-                                if (distance < Math.Pow(50, 2)) {
+                                if (distance < Math.Pow(playerController.PickupRadius, 2)) {
                                     if (playerController.HomeEffect.Active)
                                         SendHome();
                                     else {
@@ -296,7 +296,7 @@ namespace Glowbz {
                     if (enemyGrunt is EnemyHarvester)
                         radius = (enemyGrunt as EnemyHarvester).AttractRange;
                     else
-                        radius = 50.0f;
+                        radius = EnemyGrunt.DefaultEnemyAttractRadius;
 
                     float distance = Vector2.DistanceSquared(enemy.Position, gameObject.Position);
                     if (distance < Math.Pow(radius, 2)) {

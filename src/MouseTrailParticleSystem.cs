@@ -26,7 +26,7 @@ namespace Glowbz {
         /// </summary>
         public MouseTrailParticleSystem(string particle) {
             textureFilename = particle;
-            timer = new Timer(0.016666668f);
+            timer = new Timer(1.0f / 60.0f);
         }
 
         //--------------------------------------------------------------------------

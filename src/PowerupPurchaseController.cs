@@ -117,7 +117,7 @@ namespace Glowbz
 				case PowerupType.Energy:
 					if(this.playerController.Energy >= this.playerController.MaxEnergy - Single.Epsilon) return false;
 					createIcon = false;
-					this.playerController.Energy += (1.0f * 1000.0f);
+					this.playerController.Energy += 1000.0f;
 					break;
 				case PowerupType.Damage:
 					if(this.playerController.DamageEffect.Active) return false;

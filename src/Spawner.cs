@@ -119,7 +119,7 @@ namespace Glowbz
 		protected SpawnRegion GetSpawnRegion()
 		{
 			randomSpawnRegionList.Clear();
-			for (int i = 1; i <= 8 * 2; i *= 2)
+			for (int i = 1; i <= (int)SpawnRegion.GameArea; i *= 2)
 			{
 				if (((int)spawnRegions & i) == i)
 				{
