@@ -27,7 +27,7 @@ namespace Glowbz
 
             if(false == timer.Finished)
             {
-                float scale = (float)(timer.Current / timer.Time);
+                float scale = timer.Current / timer.Time;
                 sprite.Color = Color.White * scale;
                 sprite.Scale = new Vector2(1.5f * (1 - scale));
             }

@@ -85,7 +85,7 @@ namespace Glowbz
             else if (raiderMode == RaiderMode.Stealing)
             {
                 // Steal until glow is done.
-                float amount = raiderStealRate * (float)time;
+                float amount = raiderStealRate * time;
                 if (glowStolen < raiderStealCapacity && director.GlowPower >= amount)
                 {
                     glowStolen += amount;

@@ -131,8 +131,6 @@ namespace Glowbz
                 weaponSprite.Rotation = (float)Math.Atan2(vectorToPlayer.Y, vectorToPlayer.X);
                 weaponSprite.Scale = new Vector2(vectorToPlayer.Length() / weaponSprite.Texture.Width, 1);
 
-                float distance = Vector2.Distance(player.Position, gameObject.Position);
-
                 playerController.Health -= (drainRate / 2) * time;
                 playerController.Energy -= drainRate * time;
             }

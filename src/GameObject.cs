@@ -171,8 +171,7 @@ namespace Glowbz
 
         public T GetComponentInChildren<T>() where T : GameComponent
         {
-            GameComponent component = null;
-            component = GetComponent<T>();
+            GameComponent component = GetComponent<T>();
 
             if (component == null)
             {
@@ -188,8 +187,7 @@ namespace Glowbz
 
         public T GetComponentInChildren<T>(string name) where T : GameComponent
         {
-            GameComponent component = null;
-            component = GetComponent<T>(name);
+            GameComponent component = GetComponent<T>(name);
 
             if (component == null)
             {

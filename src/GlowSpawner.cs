@@ -24,7 +24,7 @@ namespace Glowbz
 
 				if(this.spawnTimer.Finished)
 				{
-					this.spawnTimer.Time = this.spawnInterval + ((float)Core.Random.NextDouble() * (float)this.spawnIntervalRandomModifier);
+					this.spawnTimer.Time = this.spawnInterval + ((float)Core.Random.NextDouble() * this.spawnIntervalRandomModifier);
 					this.spawnTimer.Reset();
 					this.repeatCounter++;
 					this.SpawnSingle(this.glowType, true);

@@ -183,9 +183,9 @@ namespace Glowbz {
 		/// </summary>
 		/// <param name="time">The elapsed game time.</param>
         public override void Update(float time) {
-            if (Input.IsGamePadButtonPressed(Buttons.DPadDown, (int) Input.MainController))
+            if (Input.IsGamePadButtonPressed(Buttons.DPadDown, Input.MainController))
                 IncrementActiveItemIndex();
-            else if (Input.IsGamePadButtonPressed(Buttons.DPadUp, (int) Input.MainController))
+            else if (Input.IsGamePadButtonPressed(Buttons.DPadUp, Input.MainController))
                 DecrementActiveItemIndex();
         }
 

@@ -18,7 +18,7 @@ namespace Glowbz
 
         public override void Update(float time)
         {
-            gameObject.Visible = (director.State == DirectorState.Running && SceneManager.Paused) ? true : false;
+            gameObject.Visible = director.State == DirectorState.Running && SceneManager.Paused;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Glowbz
             
             gameObject.Position = new Vector2(Engine.ScreenCenter.X, Engine.Screen.Y - Engine.TitleSafeArea.Y);
             maxWidth = 200.0f;
-            scaleFactor = (float)maxWidth / (float)sprite.Texture.Width;
+            scaleFactor = maxWidth / sprite.Texture.Width;
         }
 
         public override void Update(float time)

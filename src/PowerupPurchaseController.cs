@@ -209,31 +209,19 @@ namespace Glowbz
 
 		private bool GetShowHideKey()
 		{
-			bool result = false;
-			
-			result = Input.IsGamePadButtonPressed(Buttons.X, Input.MainController);
-			
-			return result;
+			return Input.IsGamePadButtonPressed(Buttons.X, Input.MainController);
 		}
 
 		private bool GetLeftKey()
 		{
-			bool result = false;
-
-			result = Input.IsGamePadButtonPressed(Buttons.DPadLeft, Input.MainController)
+			return Input.IsGamePadButtonPressed(Buttons.DPadLeft, Input.MainController)
 					|| Input.IsGamePadButtonPressed(Buttons.LeftShoulder, Input.MainController);
-					
-			return result;
 		}
 
 		private bool GetRightKey()
 		{
-			bool result = false;
-
-			result = Input.IsGamePadButtonPressed(Buttons.DPadRight, Input.MainController)
+			return Input.IsGamePadButtonPressed(Buttons.DPadRight, Input.MainController)
 					|| Input.IsGamePadButtonPressed(Buttons.RightShoulder, Input.MainController);
-					
-			return result;
 		}
 
 		private bool GetPurchaseKey()

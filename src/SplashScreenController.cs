@@ -75,8 +75,7 @@ namespace Glowbz {
             timer.Update(time);
 
             if (!startTextCreated && timer.Finished) {
-                string text = "PRESS ANY KEY";
-                text = "PRESS START";
+                string text = "PRESS START";
                 Templates.CreateText(DrawOrder.TextOverlay, SceneManager.FontMenu,
                     Engine.ScreenCenter + new Vector2(0.0f, 80.0f), text, Color.White, HorizontalAlignment.Center,
                     VerticalAlignment.Top, null, false, null, false);

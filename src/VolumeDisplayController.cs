@@ -75,7 +75,7 @@ namespace Glowbz {
             }
 
             for (int i = 0; i < 10; ++i) {
-                items[i].Visible = (i < AudioManager.Volume) ? true : false;
+                items[i].Visible = i < AudioManager.Volume;
             }
         }
 
